@@ -29,6 +29,7 @@ public class controller_json : MonoBehaviour
     private IEnumerator OnResponse(WWW request)
     {
         yield return request;
+        PlayerPrefs.SetString("Internet", string.IsNullOrEmpty(request.error) ? "Online" : "Offline");
         Stats stats1 = new Stats(0, 0, "");
         if (PlayerPrefs.GetString("Controller") == "") {
             PlayerPrefs.SetString("Controller", JsonUtility.ToJson(stats1));
