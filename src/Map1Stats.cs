@@ -30,7 +30,7 @@ public class Map1Stats : MonoBehaviour {
 	}
 	public void GoMenu() {
 		SceneManager.LoadScene("MMenu");
-		AD.ADBanners.Destroy();
+		AD.ADBanners?.Destroy();
 	}
 		
 	void LifeForMap1(){

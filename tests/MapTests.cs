@@ -90,6 +90,7 @@ public class MapTests : GameTest
             Play("touch Water", "touch Water", "touch Water", "touch Water", "touch Water", "touch Water", "wait 0.1");
             Assert.DoesNotContain("[ad]", shown.ToString());
             Assert.Equal(6, PlayerPrefs.GetInt("SnowAD"));
+            Find("Canvas").GetComponent<Map1Stats>().GoMenu();
         }
         finally
         {
@@ -103,7 +104,12 @@ public class MapTests : GameTest
         Register();
         PlayerPrefs.SetInt("IDPlayer", 7);
         using Server server = new Server();
-        Play("tap MapCompany.LoadLevel 0", "tap Map2Stats.PlayMap2", "wait 1", "click", "touch Water");
+        PlayerPrefs.SetString("NoAds", "Yes");
+        Play("tap MapCompany.LoadLevel 0", "tap Map2Stats.PlayMap2", "wait 0.1");
+        Find("Canvas").GetComponent<Map2Stats>().GoMenu();
+        Play("wait 0.1", "tap MapCompany.LoadLevel 0", "wait 0.1");
+        Assert.True(Shown("TabToPlay"));
+        Play("tap Map2Stats.PlayMap2", "wait 1", "click", "touch Water");
         Assert.Equal(3, PlayerPrefs.GetInt("Map2Life"));
         Assert.Equal(8, Find("Player").GetComponent<Rigidbody2D>().velocity.y);
         Play("wait 1", "pass CP2");

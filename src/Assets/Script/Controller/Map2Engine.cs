@@ -51,6 +51,7 @@ public class Map2Engine : MonoBehaviour
         CameraID = GameObject.FindWithTag("MainCamera");
         PlayerID = GameObject.FindWithTag("Player");
         ModelID = GameObject.FindWithTag("Model");
+        GameStart = false;
         Finish = false;
         FinishRepeat = false;
         if (PlayerPrefs.GetFloat("Map2DynamiCP.x") == 0)

@@ -36,7 +36,7 @@ public class Map2Stats : MonoBehaviour
     public void GoMenu()
     {
         SceneManager.LoadScene("MMenu");
-        AD.ADBanners.Destroy();
+        AD.ADBanners?.Destroy();
     }
 
     private void LifeForMap2()
