@@ -8,8 +8,7 @@ public class controller_json : MonoBehaviour
 
     private int Check(int local, int internet, string prefsvalue) {
         Data.AddCoin(prefsvalue, internet - local);
-        local = internet;
-        return local;
+        return internet;
     }
     public class Stats {
         public int coin1;
@@ -30,23 +29,22 @@ public class controller_json : MonoBehaviour
     {
         yield return request;
         PlayerPrefs.SetString("Internet", string.IsNullOrEmpty(request.error) ? "Online" : "Offline");
-        Stats stats1 = new Stats(0, 0, "");
+        Stats local = new Stats(0, 0, "");
         if (PlayerPrefs.GetString("Controller") == "") {
-            PlayerPrefs.SetString("Controller", JsonUtility.ToJson(stats1));
+            PlayerPrefs.SetString("Controller", JsonUtility.ToJson(local));
         }
-        stats1 = JsonUtility.FromJson<Stats>(PlayerPrefs.GetString("Controller"));
-        Stats stats2 = stats1;
+        local = JsonUtility.FromJson<Stats>(PlayerPrefs.GetString("Controller"));
 
         try {
-            stats2 = JsonUtility.FromJson<Stats>(request.text);
-            stats1.coin1 = Check(stats1.coin1, stats2.coin1, "Coin1");
-            stats1.coin2 = Check(stats1.coin2, stats2.coin2, "Coin2");
-            stats1.ban = stats2.ban;
-            if (stats1.ban == "ban")
+            Stats internet = JsonUtility.FromJson<Stats>(request.text);
+            local.coin1 = Check(local.coin1, internet.coin1, "Coin1");
+            local.coin2 = Check(local.coin2, internet.coin2, "Coin2");
+            local.ban = internet.ban;
+            if (local.ban == "ban")
                 PlayerPrefs.SetString("Ban", "Yes");
-            if (stats1.ban == "unban")
+            if (local.ban == "unban")
                 PlayerPrefs.SetString("Ban", "No");
-            PlayerPrefs.SetString("Controller", JsonUtility.ToJson(stats1));
+            PlayerPrefs.SetString("Controller", JsonUtility.ToJson(local));
         }
         catch (Exception) {}
     }

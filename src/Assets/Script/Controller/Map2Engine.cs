@@ -169,11 +169,9 @@ public class Map2Engine : MonoBehaviour
         }
     }
 
-    public void RequestWM(int TeampMetr1, int TeampStar2)
+    public void RequestWM(int Metr1, int Star2)
     {
         int IDPlayer = PlayerPrefs.GetInt("IDPlayer");
-        int Metr1 = TeampMetr1;
-        int Star2 = TeampStar2;
         if (PlayerPrefs.GetInt("IDPlayer") > 0)
         {
             WWW require = new WWW(URL + IDPlayer + "&u_score1=" + Metr1 + "&u_score2=" + Star2);
