@@ -80,9 +80,9 @@ public class FullMenu : MonoBehaviour
         else
             LConsent.SetActive(false);
     }
-    public void Graph(float value1, int value2) {
-        QualitySettings.SetQualityLevel(value2);
-        PlayerPrefs.SetFloat("graph", value1);
+    public void Graph(float GraphValue, int QualityLevel) {
+        QualitySettings.SetQualityLevel(QualityLevel);
+        PlayerPrefs.SetFloat("graph", GraphValue);
     }
     public void ShadowOff() {
         Graph(1, 0);

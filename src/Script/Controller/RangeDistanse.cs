@@ -31,9 +31,9 @@ public class RangeDistanse : MonoBehaviour
             EndMap2 = GameObject.FindGameObjectWithTag("TheEndMap2");
         }
     }
-    public float Distance(GameObject AVector, GameObject BVector)
+    public float Distance(GameObject AObject, GameObject BObject)
     {
-        return Vector2.Distance(AVector.transform.position, BVector.transform.position);
+        return Vector2.Distance(AObject.transform.position, BObject.transform.position);
     }
 
     public void CheckDst()
