@@ -172,7 +172,7 @@ public class Map2Engine : MonoBehaviour
     public void RequestWM(int Metr1, int Star2)
     {
         int IDPlayer = PlayerPrefs.GetInt("IDPlayer");
-        if (PlayerPrefs.GetInt("IDPlayer") > 0)
+        if (IDPlayer > 0)
         {
             WWW require = new WWW(URL + IDPlayer + "&u_score1=" + Metr1 + "&u_score2=" + Star2);
             StartCoroutine(require);
